@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Quit : MonoBehaviour {
+
+	// Update is called once per frame
+	void Update () {
+	
+		// Application.Quit has no effect in the editor.
+		if(Input.GetKeyDown(KeyCode.Escape))
+		{
+			Application.Quit();
+		}
+	}
+}

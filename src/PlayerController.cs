@@ -142,7 +142,7 @@ public class PlayerController : MonoBehaviour {
 
 	public void Hit()
 	{
-		// The kick also probes from hitPoint; only the first collider within 0.1 units counts.
+		// Only the first collider within 0.1 units counts.
 		Collider2D col = Physics2D.OverlapCircle(hitPoint.transform.position,0.1f,mask.value);
 		if(col != null)
 		{
@@ -167,7 +167,7 @@ public class PlayerController : MonoBehaviour {
 
 	public void Kick()
 	{
-		Collider2D col  = Physics2D.OverlapCircle(hitPoint.transform.position,0.1f,mask.value);
+		Collider2D col  = Physics2D.OverlapCircle(kickPoint.transform.position,0.1f,mask.value);
 		if(col != null)
 		{
 			if(col.tag == "Toten")
@@ -178,7 +178,7 @@ public class PlayerController : MonoBehaviour {
 				{
 					info.currenTotem = col.gameObject.GetComponent<TotenController>();
 				}
-				HitTotem(hitPoint.transform);
+				HitTotem(kickPoint.transform);
 			}
 			if(col.tag == "Npc")
 			{

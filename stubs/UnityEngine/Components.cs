@@ -120,7 +120,8 @@ namespace UnityEngine {
 			{
 				Vector2 p = c.transform.position;
 				float reach = radius + c.radius;
-				if (c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && new Vector2(p.x - point.x, p.y - point.y).sqrMagnitude <= reach * reach)
+				// Every object sits on the default layer, 0.
+				if (c.enabled && (layerMask & 1) != 0 && new Vector2(p.x - point.x, p.y - point.y).sqrMagnitude <= reach * reach)
 					return c;
 			}
 			return null;

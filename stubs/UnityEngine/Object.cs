@@ -140,7 +140,6 @@ namespace UnityEngine {
 	public class GameObject : Object {
 
 		public string tag = "Untagged";
-		public int layer;
 		// A prefab never enters play itself; Instantiate puts its clones in play.
 		public bool prefab;
 		public Transform transform;

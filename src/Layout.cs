@@ -21,7 +21,7 @@ public class Layout : MonoBehaviour {
 			// Lower sprites draw in front; y is scaled by 10 so tenth-unit steps change order.
 			// Using the absolute value makes positive and negative y sort alike.
 			if(!invert)
-				m_sprite.sortingOrder = int.MaxValue - (int)(Mathf.Abs(transform.position.y)*10);
+				m_sprite.sortingOrder = short.MaxValue - (int)(Mathf.Abs(transform.position.y)*10);
 			else
 				m_sprite.sortingOrder = (int)(Mathf.Abs(transform.position.y)*10);
 		}
@@ -31,7 +31,7 @@ public class Layout : MonoBehaviour {
 		// every frame.
 		foreach (SpriteRenderer item in mSprites) {
 			if(!invert)
-				item.sortingOrder = int.MaxValue - (int)(Mathf.Abs(transform.position.y)*10);
+				item.sortingOrder = short.MaxValue - (int)(Mathf.Abs(transform.position.y)*10);
 			else
 				item.sortingOrder = (int)(Mathf.Abs(transform.position.y)*10);
 		}

@@ -51,9 +51,10 @@ public class NpcIdle : State {
 			if(mPlayer1Distance < distanceMinimunAttack || mPlayer2Distance < distanceMinimunAttack)
 			{
 				mAnimator.SetBool("Run",true);
-				// Gives the run animation 0.9 seconds before switching; while a player stays close
-				// this is scheduled again every frame.
-				Invoke("change",0.9f);
+				// Gives the run animation 0.9 seconds before switching; only one switch is pending
+				// at a time.
+				if(!IsInvoking("change"))
+					Invoke("change",0.9f);
 			}
 			// Heals the totem every idle frame by cure per second, e.g. 2 per second.
 			mTotenController = mToten.GetComponent<TotenController>();

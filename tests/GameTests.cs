@@ -347,10 +347,10 @@ public class GameTests {
 		Find("Player1").transform.position = new Vector3(-5, -2.5f, 0);
 		Step(2);
 		SpriteRenderer far = Get<SpriteRenderer>("Player1Sprite");
-		Assert.Equal(int.MaxValue - 25, far.sortingOrder);
+		Assert.Equal(short.MaxValue - 25, far.sortingOrder);
 		Assert.True(far.sortingOrder < Get<SpriteRenderer>("Player2Sprite").sortingOrder);
 		TotenController totem = FirstTotem();
-		Assert.Equal(int.MaxValue - (int)(Math.Abs(totem.transform.position.y) * 10), totem.animatorExplode.GetComponent<SpriteRenderer>().sortingOrder);
+		Assert.Equal(short.MaxValue - (int)(Math.Abs(totem.transform.position.y) * 10), totem.animatorExplode.GetComponent<SpriteRenderer>().sortingOrder);
 		Get<Layout>("Player1Sprite").invert = true;
 		Step(1);
 		Assert.Equal(25, far.sortingOrder);

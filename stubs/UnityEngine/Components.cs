@@ -177,7 +177,15 @@ namespace UnityEngine {
 	public class SpriteRenderer : Behaviour {
 
 		public bool flipX;
-		public int sortingOrder;
+		int order;
+
+		/// <summary>
+		/// Held in the engine's 16-bit range: larger values are clamped.
+		/// </summary>
+		public int sortingOrder {
+			get { return order; }
+			set { order = System.Math.Clamp(value, short.MinValue, short.MaxValue); }
+		}
 	}
 
 	public class AudioClip : Object {

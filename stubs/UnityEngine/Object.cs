@@ -135,6 +135,14 @@ namespace UnityEngine {
 		{
 			Application.invokes.Add((this, methodName, Application.time + time));
 		}
+
+		/// <summary>
+		/// True while a call of the named method waits for its time.
+		/// </summary>
+		public bool IsInvoking(string methodName)
+		{
+			return Application.invokes.Exists(i => i.behaviour == this && i.method == methodName);
+		}
 	}
 
 	public class GameObject : Object {

@@ -184,7 +184,7 @@ namespace UnityEngine {
 		/// </summary>
 		public int sortingOrder {
 			get { return order; }
-			set { order = System.Math.Clamp(value, short.MinValue, short.MaxValue); }
+			set { order = Math.Clamp(value, short.MinValue, short.MaxValue); }
 		}
 	}
 

@@ -23,9 +23,9 @@ public class LevelController : MonoBehaviour {
 	/// <summary>
 	/// Frees the spawn point slot, then immediately spawns a replacement so the count recovers.
 	/// </summary>
-	public void DestoyTotem(int __id)
+	public void DestoyTotem(int id)
 	{
-		ids[__id] = false;
+		ids[id] = false;
 		count --;
 
 		SpawnTotem();
@@ -34,22 +34,22 @@ public class LevelController : MonoBehaviour {
 
 	public void SpawnTotem()
 	{
-		int __randomindex = 0;
+		int randomIndex = 0;
 		// Retries random points until a free one is found; this never ends if every slot in ids is
 		// taken, so ids must be at least as long as spanPoints and min below that length.
 		do
 		{
-			 __randomindex = Random.Range(0,spanPoints.Length);
-			Debug.Log("Number: "+__randomindex);
-		}while(ids[__randomindex]);
-		Debug.Log("Elegido: "+__randomindex);
-		ids[__randomindex] = true;
+			randomIndex = Random.Range(0,spanPoints.Length);
+			Debug.Log("Number: "+randomIndex);
+		}while(ids[randomIndex]);
+		Debug.Log("Elegido: "+randomIndex);
+		ids[randomIndex] = true;
 		count ++;
-		Transform mSpanPoint = spanPoints[__randomindex];
+		Transform mSpanPoint = spanPoints[randomIndex];
 		GameObject mTotem = totems[Random.Range(0,totems.Length)];
 		GameObject mObject = Instantiate(mTotem, mSpanPoint.position, Quaternion.identity) as GameObject;
 		// The totem keeps its slot index so its destruction can release the same slot.
-		mObject.GetComponentInChildren<TotenController>()._id = __randomindex;
+		mObject.GetComponentInChildren<TotenController>()._id = randomIndex;
 		mObject.GetComponentInChildren<TotenController>().energyProgresbar = energyProgresbar;
 		mObject.GetComponentInChildren<TotenController>().levelController = this;
 

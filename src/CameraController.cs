@@ -33,7 +33,7 @@ public class CameraController : MonoBehaviour {
 			transform.position = Vector3.Lerp(transform.position,mPlayer2.transform.position + new Vector3(mOffset.x,mOffset.y,-10),Time.deltaTime * speed);
 			// Horizontal threshold scales with aspect: on 16:9 with heigth 10, x zoom starts
 			// beyond about 17.8 units.
-			float mRatio = (float)Screen.width/(float)Screen.height;
+			float mRatio = (float)Screen.width/Screen.height;
 			Vector3 mDistance = (mPlayer2.transform.position - mPlayer1.transform.position);
 			
 			if(Mathf.Abs(mDistance.y) > heigth)
